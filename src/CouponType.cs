@@ -1,0 +1,11 @@
+namespace Sellaro.Weixin
+{
+    /// <summary>
+    /// Coupon kind; member names keep their casing for mapping to the wire values.
+    /// </summary>
+    public enum CouponType
+    {
+        Cash,
+        NO_CASH
+    }
+}

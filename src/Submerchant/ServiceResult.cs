@@ -1,0 +1,11 @@
+namespace Sellaro.Weixin.Submerchant
+{
+    /// <summary>
+    /// Outcome of a submerchant service call.
+    /// </summary>
+    public enum ServiceResult
+    {
+        Success,
+        Fail
+    }
+}
