@@ -1,4 +1,8 @@
 using Sellaro.Xml;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace Sellaro.Weixin
 {
@@ -10,6 +14,36 @@ namespace Sellaro.Weixin
 
     public class PhotoAlbumEventMessage : PhotoEventMessageBase
     { }
+
+    /// <summary>
+    /// A photo event: the common fields, as in ScanEventMessage, and the pictures sent.
+    /// </summary>
+    public abstract class PhotoEventMessageBase : IRequestMessage
+    {
+        public string ToUserName { get; set; }
+
+        public string FromUserName { get; set; }
+
+        public DateTime CreateTime { get; set; }
+
+        public string EventKey { get; set; }
+
+        /// <summary>
+        /// From SendPicsInfo/PicList/item/PicMd5Sum.
+        /// </summary>
+        public List<PhotoMessageInfo> PicList { get; set; } = new List<PhotoMessageInfo>();
+
+        public void FromXml(XElement element)
+        {
+            this.ToUserName = (string)element.Element("ToUserName");
+            this.FromUserName = (string)element.Element("FromUserName");
+            // Unix seconds, shifted to the server's local time as in ScanEventMessage.
+            this.CreateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds((int)element.Element("CreateTime")).ToLocalTime();
+            this.EventKey = (string)element.Element("EventKey");
+            this.PicList = element.Elements("SendPicsInfo").Elements("PicList").Elements("item")
+                .Select(x => new PhotoMessageInfo { Md5 = (string)x.Element("PicMd5Sum") }).ToList();
+        }
+    }
 
     public class PhotoMessageInfo
     {

@@ -54,6 +54,18 @@ namespace Sellaro.Weixin
     }
 
     /// <summary>
+    /// The mini program that the template message opens.
+    /// </summary>
+    public class MiniProgramJump
+    {
+        [JsonProperty("appid")]
+        public string AppId { get; set; }
+
+        [JsonProperty("pagepath")]
+        public string PagePath { get; set; }
+    }
+
+    /// <summary>
     /// msgid is read as a 64-bit number.
     /// </summary>
     public class TemplateMessageSendRespose

@@ -1,7 +1,7 @@
 using Microsoft.Extensions.Logging;
 using System.Net.Http;
 
-namespace Sellaro.Weixin
+namespace Sellaro.Weixin.Tenpay
 {
     /// <summary>
     /// 微信支付相关接口实现，包括下单、查询等功能

@@ -50,7 +50,7 @@ namespace Sellaro.Weixin
                 // The query string is kept out of the log, but the body is logged in full at Debug
                 // level.
                 _logger.LogDebug("Posting " + StripQuery(requestUri) + " :" + data);
-                var response = await httpClient.PostAsync(requestUri, content);
+                var response = await httpClient.PostAsync(WeixinApiBase.Resolve(requestUri), content);
                 // A non-success status does not throw; the body is returned either way.
                 var result = await response.Content.ReadAsStringAsync();
                 _logger.LogDebug($"Posted {StripQuery(requestUri)}, statusCode: {response.StatusCode}, response: {result}");
@@ -62,7 +62,7 @@ namespace Sellaro.Weixin
         public async Task<string> GetAsync(string requestUri)
         {
             var httpClient = _httpClientFactory.CreateClient();
-            var response = await httpClient.GetAsync(requestUri);
+            var response = await httpClient.GetAsync(WeixinApiBase.Resolve(requestUri));
             string result = await response.Content.ReadAsStringAsync();
             _logger.LogDebug($"get {StripQuery(requestUri)}, statusCode: {response.StatusCode}, response: {result}");
             return result;

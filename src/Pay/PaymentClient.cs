@@ -9,6 +9,7 @@ using Sellaro.Sson;
 using Sellaro.Utility;
 using Sellaro.Weixin.Utility;
 using Sellaro.Xml;
+using Sellaro.Weixin.Tenpay;
 
 namespace Sellaro.Weixin.Pay
 {

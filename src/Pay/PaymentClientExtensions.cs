@@ -1,4 +1,5 @@
 using Sellaro.Utility;
+using Sellaro.Weixin.Tenpay.Pay;
 using System.Threading.Tasks;
 
 namespace Sellaro.Weixin.Pay
@@ -9,15 +10,15 @@ namespace Sellaro.Weixin.Pay
     /// </summary>
     public static class PaymentClientExtensions
     {
-        public static async Task<OrderQueryResponse> OrderQueryAsync(this TenpayClient tenpayClient, OrderQueryRequest orderQuery)
+        public static async Task<PayOrderQueryResponse> OrderQueryAsync(this TenpayClient tenpayClient, PayOrderQueryRequest orderQuery)
         {          
-            return await tenpayClient.PostAsync<OrderQueryRequest, OrderQueryResponse>(orderQuery).AnyContext();
+            return await tenpayClient.PostAsync<PayOrderQueryRequest, PayOrderQueryResponse>(orderQuery).AnyContext();
         }
 
 
-        public static async Task<UnifiedOrderResponse> UnifiedOrderAsync(this TenpayClient tenpayClient, UnifiedOrderRequest order)
+        public static async Task<PayUnifiedOrderResponse> UnifiedOrderAsync(this TenpayClient tenpayClient, UnifiedOrderRequest order)
         {           
-            return await tenpayClient.PostAsync<UnifiedOrderRequest, UnifiedOrderResponse>(order);
+            return await tenpayClient.PostAsync<UnifiedOrderRequest, PayUnifiedOrderResponse>(order);
         }
     }
 }

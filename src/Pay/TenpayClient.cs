@@ -10,6 +10,7 @@ using Sellaro.Utility;
 using Sellaro.Weixin.Submerchant;
 using Sellaro.Weixin.Utility;
 using Sellaro.Xml;
+using Sellaro.Weixin.Tenpay;
 using Newtonsoft.Json.Linq;
 using Microsoft.Extensions;
 using Microsoft.Extensions.Logging;

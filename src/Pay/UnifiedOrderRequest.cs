@@ -9,7 +9,7 @@ namespace Sellaro.Weixin.Pay
 	/// nonce.
 	/// </summary>
 	[Serializable]
-	public class UnifiedOrderRequest : PaymentObject, IXmlSerializableObject, IPostRequest<UnifiedOrderResponse>
+	public class UnifiedOrderRequest : PaymentObject, IXmlSerializableObject, IPostRequest<Tenpay.Pay.PayUnifiedOrderResponse>
 	{
 		public const string DeviceInfoWeb = "WEB";
 

@@ -154,7 +154,7 @@ namespace Sellaro.Weixin.Tenpay
             {
                 var xml = xmlobj.ToXml().SignAsWeixinPay(ApiKey, SignType.HmacSha256).ToString(SaveOptions.DisableFormatting);
 
-                return await _proxy.PostAsXmlAsync<TRsp>(url, xml);
+                return await _proxy.PostAsXmlAsync<TRsp>(url, xml, cer);
             }
 
             throw new SellaroValidationException("类型必须实现 IXmlSerializableObject 接口");

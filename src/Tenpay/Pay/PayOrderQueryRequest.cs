@@ -8,7 +8,7 @@ namespace Sellaro.Weixin.Tenpay.Pay
     /// Order query; either OutTradeNo or TransactionId identifies the order, and both are always
     /// written, even when empty.
     /// </summary>
-    public class PayOrderQueryRequest : XmlTenpayRequest<PayOrderQueryResponse>
+    public class PayOrderQueryRequest : XmlTenpayRequest<PayOrderQueryResponse>, IPostRequest<PayOrderQueryResponse>
     {
         public string AppId { get; set; }
         public string SubAppId { get; set; }
@@ -43,6 +43,11 @@ namespace Sellaro.Weixin.Tenpay.Pay
         public override string GetUri()
         {
             return "https://api.mch.weixin.qq.com/pay/orderquery";
+        }
+
+        public string GetRequestUrl()
+        {
+            return GetUri();
         }
     }
 

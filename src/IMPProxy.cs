@@ -1,0 +1,9 @@
+namespace Sellaro.Weixin
+{
+    /// <summary>
+    /// The proxy based at the official account host.
+    /// </summary>
+    public interface IMPProxy : IWeixinProxy
+    {
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using Newtonsoft.Json;
+
+namespace Sellaro.Weixin.JsonConverters
+{
+    /// <summary>
+    /// Reads Unix seconds into that moment, in local time; writes it back as seconds.
+    /// </summary>
+    class MicrosecondEpochConverter : JsonConverter
+    {
+        private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            writer.WriteValue((long)(((DateTime)value).ToUniversalTime() - Epoch).TotalSeconds);
+        }
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            return Epoch.AddSeconds(Convert.ToInt64(reader.Value)).ToLocalTime();
+        }
+
+        public override bool CanConvert(Type objectType)
+        {
+            return objectType == typeof(DateTime);
+        }
+    }
+}
