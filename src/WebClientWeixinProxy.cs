@@ -67,7 +67,8 @@ namespace Sellaro.Weixin
             }
             var response = await httpClient.SendAsync(request);
             var result = await response.Content.ReadAsByteArrayAsync();
-            _logger.LogDebug($"{method} {url}, statusCode: {response.StatusCode}, {result.Length} bytes");
+            // The query, which may carry a token or a secret, is kept out of the log.
+            _logger.LogDebug($"{method} {url.Split('?')[0]}, statusCode: {response.StatusCode}, {result.Length} bytes");
             return result;
         }
     }
