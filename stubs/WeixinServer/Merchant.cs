@@ -134,7 +134,7 @@ namespace WeixinServer
 
         private object UnifiedOrder(Dictionary<string, string> fields)
         {
-            if (FindOrder(new Dictionary<string, string> { ["out_trade_no"] = fields["out_trade_no"] }) != null)
+            if (_orders.Any(x => x["out_trade_no"] == fields["out_trade_no"]))
             {
                 return Fail("OUT_TRADE_NO_USED", "商户订单号重复");
             }
@@ -163,7 +163,7 @@ namespace WeixinServer
 
         private object MicroPay(Dictionary<string, string> fields)
         {
-            if (FindOrder(new Dictionary<string, string> { ["out_trade_no"] = fields["out_trade_no"] }) != null)
+            if (_orders.Any(x => x["out_trade_no"] == fields["out_trade_no"]))
             {
                 return Fail("ORDERPAID", "订单已支付");
             }
