@@ -160,6 +160,7 @@ namespace Sellaro.Weixin.Tests
             var shared = await _tenpay.ExecuteXml(share, withCert: true);
             Assert.True(shared.IsResultCodeSuccess());
             Assert.Equal(paid.TransactionId, shared.TransactionId);
+            Assert.StartsWith("3000", shared.OrderId);
         }
 
         [Fact]

@@ -148,8 +148,7 @@ namespace Sellaro.Weixin.Tenpay.Pay
 
             TransactionId = data.Element("transaction_id", "");
             OutOrderNo = data.Element("out_order_no", "");
-            // OrderId is read from prepay_id.
-            OrderId = data.Element("prepay_id", "");
+            OrderId = data.Element("order_id", "");
         }
 
         public string AppId { get; set; }
