@@ -5,7 +5,7 @@ namespace Sellaro.Weixin
     /// </summary>
     public enum CouponType
     {
-        Cash,
+        CASH,
         NO_CASH
     }
 }

@@ -103,7 +103,7 @@ namespace Sellaro.Weixin
 			// and key K give "a=1&b=2&key=K".
 			var items = xelement.Elements()
 				.Where(x => !string.Equals(x.Name.ToString(), "sign", StringComparison.OrdinalIgnoreCase))
-				.OrderBy(x => x.Name.ToString())
+				.OrderBy(x => x.Name.ToString(), StringComparer.Ordinal)
 				.Union(new[] { keyEle });
 			var value = String.Join("&", items.Select(x => { var val = x.Value; return $"{x.Name}={val}"; }));
 			return DoSign(value, key);

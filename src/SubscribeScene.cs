@@ -25,7 +25,7 @@ namespace Sellaro.Weixin
         /// <summary>
         /// 图文页内名称点击
         /// </summary>
-        ADD_SCENEPROFILE,
+        ADD_SCENE_PROFILE_LINK,
         /// <summary>
         /// 图文页右上角菜单
         /// </summary>

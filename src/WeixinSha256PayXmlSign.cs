@@ -39,9 +39,9 @@ namespace Sellaro.Weixin
                 root.Element("sign").Remove();
             }
 
-            // sign_type is added before the signature is computed, so it is part of the signed
-            // fields.
-            root.Add(new XElement("sign_type", "HMAC-SHA256"));
+            // sign_type is set, replacing any earlier one, before the signature is computed, so it
+            // is part of the signed fields.
+            root.SetElementValue("sign_type", "HMAC-SHA256");
             // Whitespace-only values are excluded here and again inside WxSignByHmacSha256.
             var signArray = root.SortByElementNames().TrimEmpty().Where(x => !String.IsNullOrWhiteSpace(x.Value)).Elements().Select(x => new KeyValuePair<string, string>(x.Name.ToString(), x.Value.ToString()));
             var sign = signArray.WxSignByHmacSha256(_key);

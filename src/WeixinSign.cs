@@ -28,12 +28,12 @@ namespace Sellaro.Weixin
             // "a=1&b=2&key=K". For HMAC the key is also the secret.
             var keyValuePair = new KeyValuePair<string, string>("key", key);
 
-            // Whitespace-only values and sign in any casing are dropped. OrderBy uses the default
-            // culture-sensitive string comparer, not ordinal.
+            // Whitespace-only values and sign in any casing are dropped. Keys are sorted ordinally,
+            // in ASCII order.
             var nameValuePairs = items
                 .Where(x => !string.IsNullOrWhiteSpace(x.Value))
                 .Where(x => !x.Key.EqualsIgnoreCase("sign", true))
-                .OrderBy(x => x.Key)
+                .OrderBy(x => x.Key, StringComparer.Ordinal)
                 .Union(new[] { keyValuePair });
 
             var value = String.Join("&", nameValuePairs.Select(x => { var val = x.Value; return $"{x.Key}={val}"; }));
@@ -57,7 +57,7 @@ namespace Sellaro.Weixin
             var nameValuePairs = items
                 .Where(x => !string.IsNullOrWhiteSpace(x.Value))
                 .Where(x => !x.Key.EqualsIgnoreCase("sign", true))
-                .OrderBy(x => x.Key)
+                .OrderBy(x => x.Key, StringComparer.Ordinal)
                 .Union(new[] { keyValuePair });
 
             var value = String.Join("&", nameValuePairs.Select(x => { var val = x.Value; return $"{x.Key}={val}"; }));

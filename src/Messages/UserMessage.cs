@@ -38,9 +38,9 @@ namespace Sellaro.Weixin.Messages
             element.Add(new XElement("ToUserName", ToUserName));
             element.Add(new XElement("FromUserName", FromUserName));
 
-            // Seconds since 1970-01-01, with CreateTime treated as UTC and no conversion done;
-            // 1970-01-02 00:00 gives 86400. TotalSeconds is a double, so any fraction is kept.
-            element.Add(new XElement("CreateTime", (CreateTime - new DateTime(1970, 1, 1)).TotalSeconds));
+            // Whole seconds since 1970-01-01, with CreateTime treated as UTC and no conversion done;
+            // 1970-01-02 00:00 gives 86400. Any fraction of a second is dropped.
+            element.Add(new XElement("CreateTime", (long)(CreateTime - new DateTime(1970, 1, 1)).TotalSeconds));
             foreach (var child in CreateXmlChildren())
             {
                 element.Add(child);

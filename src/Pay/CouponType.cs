@@ -1,11 +1,11 @@
 namespace Sellaro.Weixin.Pay
 {
 	/// <summary>
-	/// Names mix casing styles, Cash beside NO_CASH. Name-based conversion yields them verbatim.
+	/// Member names are the upper-case wire values, CASH beside NO_CASH. Name-based conversion yields them verbatim.
 	/// </summary>
 	public enum CouponType
 	{
-		Cash,
+		CASH,
 		NO_CASH,
 	}
 }

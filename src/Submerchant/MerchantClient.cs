@@ -43,7 +43,7 @@ namespace Sellaro.Weixin.Submerchant
 
             // A new certificate is loaded from CertKey and CertPassword on each call, so a wrong
             // password fails here before any request is sent.
-            var cer = new X509Certificate2(this.CertKey, this.CertPassword, X509KeyStorageFlags.MachineKeySet);
+            using var cer = new X509Certificate2(this.CertKey, this.CertPassword, X509KeyStorageFlags.MachineKeySet);
             return await _proxy.PostAsXmlAsync<AddInsititutionSubResponse>("mch/addInstitutionsub", xml, cer);
         }
 
@@ -54,7 +54,7 @@ namespace Sellaro.Weixin.Submerchant
 
             var xml = request.ToXml().SignAsWeixinPay(this.ApiKey).ToString(System.Xml.Linq.SaveOptions.DisableFormatting);
 
-            var cer = new X509Certificate2(this.CertKey, this.CertPassword, X509KeyStorageFlags.MachineKeySet);
+            using var cer = new X509Certificate2(this.CertKey, this.CertPassword, X509KeyStorageFlags.MachineKeySet);
             return await _proxy.PostAsXmlAsync<QueryInsititutionsubResponse>("mch/queryInstitutionsub", xml, cer);
         }
     }

@@ -8,7 +8,7 @@ namespace Sellaro.Weixin.Tenpay
         /// <summary>
         /// CASH--充值代金券 
         /// </summary>
-        Cash,
+        CASH,
         /// <summary>
         /// NO_CASH---非充值优惠券 
         /// </summary>

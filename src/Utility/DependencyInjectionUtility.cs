@@ -19,7 +19,7 @@ namespace Sellaro.Weixin.Utility
                 Services = services,
             };
             // The callback runs before the defaults below. A store it registers stays, because
-            // TryAddScoped skips service types that are already registered.
+            // TryAdd skips service types that are already registered.
             if (mpbuilderConfigure!=null)
             {
                 mpbuilderConfigure(mpbuilder);
@@ -29,9 +29,8 @@ namespace Sellaro.Weixin.Utility
             // once.
             services.TryAddScoped<IWeixinHttpClient, WeixinHttpClient>();
             services.TryAddScoped<IMPProxy, MPProxy>();
-            // Scoped lifetime plus the store's instance dictionary means cached tokens last only
-            // as long as one scope.
-            services.TryAddScoped<IAccessTokenStore, MemoryAccessTokenStore>();
+            // One store for the whole provider, so a cached token is shared by every scope.
+            services.TryAddSingleton<IAccessTokenStore, MemoryAccessTokenStore>();
             services.TryAddScoped<IMPClientFactory, MPClientFactory>();
             return services;
         }

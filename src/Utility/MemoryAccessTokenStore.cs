@@ -5,7 +5,7 @@ namespace Sellaro.Weixin.Utility
 {
     /// <summary>
     /// 缓存到内存里
-    /// <para>require: services.AddScoped &lt; IAccessTokenStore,MemoryAccessTokenStore&gt; ();</para>
+    /// <para>require: services.AddSingleton &lt; IAccessTokenStore,MemoryAccessTokenStore&gt; ();</para>
     /// </summary>
     public class MemoryAccessTokenStore : IAccessTokenStore
     {

@@ -15,7 +15,7 @@ namespace Sellaro.Weixin.Utility
         /// </summary>
         public static IMpBuilder AddAccessTokenStore<T>(this IMpBuilder mpBuilder) where T : class,IAccessTokenStore
         {
-            // Replace removes any earlier IAccessTokenStore registration. AddMP's TryAddScoped
+            // Replace removes any earlier IAccessTokenStore registration. AddMP's TryAddSingleton
             // then keeps this one, because the callback runs first.
             mpBuilder.Services.Replace(ServiceDescriptor.Scoped<IAccessTokenStore, T>());
             return mpBuilder;

@@ -18,9 +18,8 @@ namespace Sellaro.Weixin.Utility
         {
             // Format "N" gives 32 hex digits without hyphens.
             var noncestr = Guid.NewGuid().ToString("N");
-            // ToFileTime counts 100-nanosecond intervals in UTC. The same value is signed and
-            // returned.
-            var timestmp = DateTime.Now.ToFileTime();
+            // Seconds since the Unix epoch. The same value is signed and returned.
+            var timestmp = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             // Keys are in alphabetical order and the key is appended last. These values must match
             // the returned fields exactly or the signature will not verify.
             var waitSignStr = $"appId={appId}&nonceStr={noncestr}&package=prepay_id={prepayId}&signType=HMAC-SHA256&timeStamp={timestmp}&key={payKey}";

@@ -95,7 +95,7 @@ namespace Sellaro.Weixin.Tests
         [Fact]
         public void Replies_are_written_as_platform_xml()
         {
-            var text = new TextMessage { ToUserName = "o_user", FromUserName = "gh_1", Content = "hi", CreateTime = new DateTime(1970, 1, 2) }.ToXml();
+            var text = new TextMessage { ToUserName = "o_user", FromUserName = "gh_1", Content = "hi", CreateTime = new DateTime(1970, 1, 2).AddMilliseconds(250) }.ToXml();
             Assert.Equal(("text", "o_user", "gh_1", "86400", "hi"), ((string)text.Element("MsgType"), (string)text.Element("ToUserName"), (string)text.Element("FromUserName"), (string)text.Element("CreateTime"), (string)text.Element("Content")));
 
             var news = new NewsMessage("gh_1", "o_user");

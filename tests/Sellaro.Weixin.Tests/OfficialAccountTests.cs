@@ -24,13 +24,17 @@ namespace Sellaro.Weixin.Tests
         }
 
         [Fact]
-        public void AddMP_registers_the_services_and_takes_a_custom_store()
+        public async Task AddMP_registers_the_services_and_takes_a_custom_store()
         {
-            var services = new ServiceCollection().AddMP().BuildServiceProvider().CreateScope().ServiceProvider;
+            var provider = new ServiceCollection().AddMP().BuildServiceProvider();
+            var services = provider.CreateScope().ServiceProvider;
             Assert.NotNull(services.GetRequiredService<IWeixinHttpClient>());
             Assert.NotNull(services.GetRequiredService<IMPProxy>());
             Assert.IsType<MemoryAccessTokenStore>(services.GetRequiredService<IAccessTokenStore>());
             Assert.Equal("wx1", services.GetRequiredService<IMPClientFactory>().CreateMPClient("wx1").AppId);
+            var token = new AccessToken { Token = "t", ExpiresIn = TimeSpan.FromHours(2) };
+            await ((MemoryAccessTokenStore)services.GetRequiredService<IAccessTokenStore>()).SetAccessTokenAsync("wx1", token);
+            Assert.Same(token, await provider.CreateScope().ServiceProvider.GetRequiredService<IAccessTokenStore>().GetAccessTokenAsync("wx1"));
 
             var custom = new ServiceCollection().AddMP(b => b.AddAccessTokenStore<MyStore>()).BuildServiceProvider().CreateScope().ServiceProvider;
             Assert.IsType<MyStore>(custom.GetRequiredService<IAccessTokenStore>());

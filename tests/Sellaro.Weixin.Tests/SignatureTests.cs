@@ -36,6 +36,11 @@ namespace Sellaro.Weixin.Tests
             Assert.Equal(StandInServer.HandSign(sha, Key), sha.GetSign());
             Assert.Equal(StandInServer.HandSign(md5, Key, md5: true), md5.GetSign());
             Assert.Equal(before, request.ToString());
+
+            var mixedCase = new XElement("xml", new XElement("a", "1"), new XElement("B", "2"));
+            Assert.Equal(StandInServer.HandSign(mixedCase.SignAsWeixinPay(Key), Key), mixedCase.SignAsWeixinPay(Key).GetSign());
+            Assert.Equal(StandInServer.HandSign(mixedCase, Key, md5: true), mixedCase.SignAsWeixinPay(Key, "md5").GetSign());
+            Assert.Single(sha.SignAsWeixinPay(Key).Elements("sign_type"));
         }
 
         [Fact]
@@ -54,6 +59,7 @@ namespace Sellaro.Weixin.Tests
             Assert.Equal("prepay_id=wx201410272009395522657a690389285100", (string)pay["package"]);
             var text = $"appId={pay["appId"]}&nonceStr={pay["nonceStr"]}&package={pay["package"]}&signType={pay["signType"]}&timeStamp={pay["timeStamp"]}&key={Key}";
             Assert.Equal(Convert.ToHexString(HMACSHA256.HashData(Encoding.UTF8.GetBytes(Key), Encoding.UTF8.GetBytes(text))), (string)pay["paySign"]);
+            Assert.InRange(long.Parse((string)pay["timeStamp"]), DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
         }
 
         private static TenpayClient Client()
