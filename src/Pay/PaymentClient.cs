@@ -14,8 +14,8 @@ using Sellaro.Weixin.Tenpay;
 namespace Sellaro.Weixin.Pay
 {
     /// <summary>
-    /// Client for payment calls; only RefundAsync sends the certificate, every other request is
-    /// signed with ApiKey alone.
+    /// Client for payment calls; RefundAsync sends the certificate, and PostAsync the one it is
+    /// given; every other request is signed with ApiKey alone.
     /// </summary>
     public class PaymentClient
     {
@@ -125,7 +125,7 @@ namespace Sellaro.Weixin.Pay
             {
                 var xml = xmlObject.ToXml().SignAsWeixinPay(this.ApiKey).ToString(System.Xml.Linq.SaveOptions.DisableFormatting);
 
-                return await ProxyPayment.PostAsXmlAsync<TRsp>(url, xml);
+                return await ProxyPayment.PostAsXmlAsync<TRsp>(url, xml, cer);
             }
 
             throw new SellaroValidationException("类型必须实现 IXmlSerializableObject 接口");

@@ -35,10 +35,9 @@ namespace Sellaro.Weixin.Pay {
                 SubMerchantId = (string)data.Element("sub_mch_id");
                 Nonce = (string)data.Element("nonce_str");
                 ResultCode = data.Element("result_code", WeixinApiResult.FAIL.ToString()).ToEnum<WeixinApiResult>(true, WeixinApiResult.FAIL);
-                // Underscores are removed before the enum match, so a code like REFUND_NOT_EXIST
-                // must match a member spelled without them. A missing err_code falls back to
-                // Success.
-                ErrCode = ((string)data.Element("err_code") ?? string.Empty).Replace("_", "").ToEnum<RefundQueryError>(true, RefundQueryError.Success);
+                // The code is matched as sent, so INVALID_TRANSACTIONID finds the member of that
+                // name. A missing err_code falls back to Success.
+                ErrCode = ((string)data.Element("err_code") ?? string.Empty).ToEnum<RefundQueryError>(true, RefundQueryError.Success);
                 ErrCodeDes = (string)data.Element("err_code_des");
                 TransactionId = data.Element("transaction_id")?.Value;
                 OutTradeNo = data.Element("out_trade_no")?.Value;

@@ -66,7 +66,7 @@ namespace Sellaro.Weixin.Pay {
             var xml = request.ToXml().SignAsWeixinPay(_apiKey).ToString(SaveOptions.DisableFormatting);
             // A new certificate is built per call from the stored bytes. MachineKeySet puts the
             // private key in the machine key store rather than the user profile.
-            var cert = new X509Certificate2(_certKey, _certPassword, X509KeyStorageFlags.MachineKeySet);
+            using var cert = new X509Certificate2(_certKey, _certPassword, X509KeyStorageFlags.MachineKeySet);
             return await _proxy.PostAsXmlAsync<AddInsititutionSubResponse>("secapi/mch/addInstitutionsub", xml, cert);
         }
         /// <summary>
@@ -76,7 +76,7 @@ namespace Sellaro.Weixin.Pay {
         public async Task<QueryInsititutionsubResponse> QueryInsititutionsub(QueryInsititutionsubRequest request) {
             request.MerchantId = _merchantId;
             var xml = request.ToXml().SignAsWeixinPay(_apiKey).ToString(SaveOptions.DisableFormatting);
-            var cert = new X509Certificate2(_certKey, _certPassword, X509KeyStorageFlags.MachineKeySet);
+            using var cert = new X509Certificate2(_certKey, _certPassword, X509KeyStorageFlags.MachineKeySet);
             return await _proxy.PostAsXmlAsync<QueryInsititutionsubResponse>("secapi/mch/queryInstitutionsub", xml, cert);
         }
 
@@ -181,7 +181,7 @@ namespace Sellaro.Weixin.Pay {
         public async Task<RefundResponse> RefundAsync(RefundRequest request) {
             var xml = request.ToXml().SignAsWeixinPay(_apiKey).ToString(SaveOptions.DisableFormatting);
 
-            var cert = new X509Certificate2(_certKey, _certPassword, X509KeyStorageFlags.MachineKeySet);
+            using var cert = new X509Certificate2(_certKey, _certPassword, X509KeyStorageFlags.MachineKeySet);
 
             return await _proxy.PostAsXmlAsync<RefundResponse>("secapi/pay/refund", xml, cert);
         }
@@ -210,7 +210,7 @@ namespace Sellaro.Weixin.Pay {
         public async Task<T> ExecuteXmlWithCert<T>(XmlTenpayRequest<T> request) where T : TenpayResponse, new() {
             var xml = request.ToXml().SignAsWeixinPay(_apiKey).ToString(SaveOptions.DisableFormatting);
 
-            var cert = new X509Certificate2(_certKey, _certPassword, X509KeyStorageFlags.MachineKeySet);
+            using var cert = new X509Certificate2(_certKey, _certPassword, X509KeyStorageFlags.MachineKeySet);
 
             var responseValue = await _weixinHttpClient.PostAsync(request.GetUri(), xml, cert);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Microsoft.Extensions.DependencyInjection;
@@ -75,6 +76,7 @@ namespace Sellaro.Weixin.Tests
             Assert.Equal(5.00m, paid.TotalFee);
             Assert.StartsWith("4200", paid.TransactionId);
             Assert.InRange(paid.TimeEnd, before, DateTime.Now);
+            Assert.Equal("CNY", (string)new MicroPay().ToXml().Element("fee_type"));
 
             var refund = await _tenpay.RefundAsync(new Tenpay.RefundRequest
             {
@@ -89,6 +91,10 @@ namespace Sellaro.Weixin.Tests
             Assert.Equal(refund.RefundId, item.RefundId);
             Assert.Equal(Tenpay.RefundState.Success, item.RefundStatus);
             Assert.NotNull(item.RefundSuccessTime);
+
+            var failed = new Tenpay.RefundQueryResponse();
+            failed.FromXml(XElement.Parse("<xml><return_code>SUCCESS</return_code><result_code>FAIL</result_code><err_code>INVALID_TRANSACTIONID</err_code></xml>"));
+            Assert.Equal(Tenpay.RefundQueryError.INVALID_TRANSACTIONID, failed.ErrCode);
         }
 
         [Fact]
@@ -188,6 +194,25 @@ namespace Sellaro.Weixin.Tests
             var refund = await client.RefundAsync(new Pay.RefundRequest { AppId = AppId, MerchantId = MchId, Nonce = "n", TransactionId = paid.TransactionId, OutRefundNo = NewNo("R"), TotalFee = 2.00m, RefundFee = 0.50m });
             Assert.Equal(Pay.WeixinApiResult.SUCCESS, refund.ResultCode);
             Assert.Equal(0.50m, refund.RefundFee);
+
+            var failed = new Pay.RefundQueryResponse();
+            failed.FromXml(XElement.Parse("<xml><return_code>SUCCESS</return_code><result_code>FAIL</result_code><err_code>APPID_NOT_EXIST</err_code></xml>"));
+            Assert.Equal(Pay.RefundQueryError.APPID_NOT_EXIST, failed.ErrCode);
+        }
+
+        private class CertRecorder : IWeixinProxy
+        {
+            public IWeixinProxy Inner { get; init; }
+            public X509Certificate Cert { get; private set; }
+            public Task<byte[]> GetBytesAsync(string url) => Inner.GetBytesAsync(url);
+            public Task<string> GetAsync(string url) => Inner.GetAsync(url);
+            public Task<byte[]> PostBytesAsync(string url, string data, X509Certificate cert = null) => Inner.PostBytesAsync(url, data, cert);
+
+            public Task<string> PostAsync(string url, string data, X509Certificate cert = null)
+            {
+                Cert = cert;
+                return Inner.PostAsync(url, data, cert);
+            }
         }
 
         [Fact]
@@ -196,6 +221,12 @@ namespace Sellaro.Weixin.Tests
             var client = new PaymentClient(AppId, StandInServer.ApiKey, _server.Cert, StandInServer.CertPassword, NullLogger<PaymentClient>.Instance, NullLogger<WebClientWeixinProxy>.Instance);
             var paid = await client.MicroPayAsync(new MicroPay { MerchantId = MchId, Nonce = "n", Body = "goods", OutTradeNo = NewNo("C"), TotalFee = 1.00m, AuthCode = "134567890123456789" });
             Assert.Equal(AppId, paid.AppId);
+
+            var recorder = new CertRecorder { Inner = client.ProxyPayment };
+            client.ProxyPayment = recorder;
+            using var cert = X509CertificateLoader.LoadPkcs12(_server.Cert, StandInServer.CertPassword);
+            var query = await client.PostAsync<PayOrderQueryRequest, PayOrderQueryResponse>(new PayOrderQueryRequest { MerchantId = MchId, Nonce = "n", OutTradeNo = paid.OutTradeNo }, cert);
+            Assert.Equal((1.00m, cert), (query.TotalFee, recorder.Cert));
 
             var notice = new XElement("xml", new XElement("return_code", "SUCCESS"), new XElement("out_trade_no", "x"), new XElement("sign", "BAD"));
             Assert.Null(client.ParseXml<Notify>(notice.ToString()));

@@ -32,7 +32,7 @@ namespace Sellaro.Weixin.Pay.MmPayTransfer
 
 		public decimal PaymentAmount { get; set; }
 
-		private string TransferName { get; set; }
+		public string TransferName { get; set; }
 
 		public string OpenId { get; set; }
 
