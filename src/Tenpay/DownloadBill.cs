@@ -57,8 +57,8 @@ namespace Sellaro.Weixin.Tenpay
         public TarType? TarType { get; set; }
         /// <summary>
         /// Null DeviceInfo or TarType still produce elements, but empty ones. bill_date is written
-        /// as eight digits, year then month then day. bill_type is the upper-case enum name, so
-        /// RechargeRefund becomes RECHARGEREFUND.
+        /// as eight digits, year then month then day. bill_type is the upper-case enum name, but
+        /// RechargeRefund becomes RECHARGE_REFUND.
         /// </summary>
         public XElement ToXml()
         {
@@ -67,7 +67,7 @@ namespace Sellaro.Weixin.Tenpay
                 new XElement("device_info",DeviceInfo),
                 new XElement("nonce_str",Nonce),
                 new XElement("bill_date",this.BillDate.ToString("yyyyMMdd")),
-                new XElement("bill_type",BillType.ToString().ToUpper()),
+                new XElement("bill_type",BillType == ExternalBillType.RechargeRefund ? "RECHARGE_REFUND" : BillType.ToString().ToUpper()),
                 new XElement("tar_type",this.TarType?.ToString()?.ToUpper()));
         }
     }

@@ -42,7 +42,7 @@ namespace Sellaro.Weixin.Tenpay
         /// <summary>
         /// 符合ISO 4217标准的三位字母代码，默认CNY
         /// </summary>
-        public FeeType FeeType { get; set; }
+        public FeeType FeeType { get; set; } = FeeType.CNY;
         /// <summary>
         /// 订单生成的机器IP
         /// </summary>

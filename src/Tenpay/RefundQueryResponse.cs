@@ -21,9 +21,8 @@ namespace Sellaro.Weixin.Tenpay
                 SubMerchantId = XmlUtility.Element(data, "sub_mch_id");
                 Nonce = XmlUtility.Element(data, "nonce_str");
                 ResultCode = XmlUtility.Element(data, "result_code", WeixinApiResult.FAIL.ToString()).ToEnum(true, WeixinApiResult.FAIL);
-                // Underscores are removed before the enum match, so A_B is looked up as AB.
-                // Success is the fallback value.
-                ErrCode = XmlUtility.Element(data, "err_code").Replace("_", "").ToEnum(true, RefundQueryError.Success);
+                // The code is matched as sent, underscores kept. Success is the fallback value.
+                ErrCode = XmlUtility.Element(data, "err_code").ToEnum(true, RefundQueryError.Success);
                 ErrCodeDes = XmlUtility.Element(data, "err_code_des");
                 TransactionId = data.Element("transaction_id")?.Value;
                 OutTradeNo = data.Element("out_trade_no")?.Value;

@@ -66,7 +66,7 @@ namespace Sellaro.Weixin.Tenpay
             request.MerchantId = MerchantId;
             var xml = request.ToXml().SignAsWeixinPay(ApiKey, SignType.HmacSha256).ToString(SaveOptions.DisableFormatting);
             
-            var cert = new X509Certificate2(_certKey, _certPassword,
+            using var cert = new X509Certificate2(_certKey, _certPassword,
 #if NET462 || NET472
                         X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet
 #else
@@ -82,7 +82,7 @@ namespace Sellaro.Weixin.Tenpay
             request.MerchantId = MerchantId;
             var xml = request.ToXml().SignAsWeixinPay(ApiKey, SignType.HmacSha256).ToString(SaveOptions.DisableFormatting);
             
-            var cert = new X509Certificate2(_certKey, _certPassword,
+            using var cert = new X509Certificate2(_certKey, _certPassword,
 #if NET462 || NET472
                 X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet
 #else

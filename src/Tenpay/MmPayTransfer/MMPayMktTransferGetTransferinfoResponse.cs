@@ -19,7 +19,7 @@ namespace Sellaro.Weixin.Tenpay.MmPayTransfer
         /// <summary>
         /// 转账名称
         /// </summary>
-        private string TransferName { get; set; }
+        public string TransferName { get; set; }
 
         /// <summary>
         /// 收款用户openid
