@@ -142,7 +142,7 @@ namespace Sellaro.Weixin
 			}
 			var obj = new T();
 			obj.DeserializeObject(wd);
-			return (T)obj;
+			return obj;
 		}
 
 		/// <summary>
@@ -164,7 +164,7 @@ namespace Sellaro.Weixin
 			{
 				throw new NotSupportedException();
 			}
-			return (T)obj;
+			return obj;
 		}
 	}
 }

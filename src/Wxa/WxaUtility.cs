@@ -32,7 +32,7 @@ namespace Sellaro.Weixin.Wxa
             var tokenResult = await mpClient.RequiredAccessTokenAsync();
             // Null fields such as page and line_color are left out of the body instead of being
             // sent as null.
-            var bytes = await ((IWeixinProxy)mpClient._proxy).PostBytesAsync($"wxa/getwxacodeunlimit?access_token={tokenResult.Token}", JsonConvert.SerializeObject(new
+            var bytes = await mpClient._proxy.PostBytesAsync($"wxa/getwxacodeunlimit?access_token={tokenResult.Token}", JsonConvert.SerializeObject(new
             {
                 scene,
                 page,

@@ -19,7 +19,7 @@ namespace Sellaro.Weixin.Pay.MmPayTransfer
 			this.TransferName = XmlUtility.Element(data, "transfer_name", "");
 			// payment_amount is in hundredths, so 1234 becomes 12.34m. Convert.ToInt32 throws on
 			// non-numeric text.
-			this.PaymentAmount = (decimal)Convert.ToInt32(XmlUtility.Element(data, "payment_amount", "")) / 100.0m;
+			this.PaymentAmount = Convert.ToInt32(XmlUtility.Element(data, "payment_amount", "")) / 100.0m;
 			this.NonceStr = XmlUtility.Element(data, "nonce_str", "");
 			// Required field: .Value throws InvalidOperationException when the parse yields null.
 			this.TransferTime = StringUtility.ToDateTime(XmlUtility.Element(data, "transfer_time", ""), null).Value;

@@ -72,9 +72,9 @@ namespace Sellaro.Weixin.Tenpay.Pay
             SubOpenId = data.Element("sub_openid", "");
             BankType = data.Element("bank_type", "");
             // Amounts arrive in fen; 1234 becomes 12.34. A missing total_fee gives 0.
-            TotalFee = (decimal)data.Element("total_fee", 0) / 100m;
+            TotalFee = data.Element("total_fee", 0) / 100m;
             FeeType = data.Element("fee_type", FeeType.CNY.ToString()).ToEnum(true, FeeType.CNY);
-            CashFee = (decimal)data.Element("cash_fee", 0) / 100m;
+            CashFee = data.Element("cash_fee", 0) / 100m;
             CashFeeType = data.Element("cash_fee_type", FeeType.CNY.ToString()).ToEnum(true, FeeType.CNY);
 
 
