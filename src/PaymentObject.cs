@@ -105,7 +105,7 @@ namespace Sellaro.Weixin
 				.Where(x => !string.Equals(x.Name.ToString(), "sign", StringComparison.OrdinalIgnoreCase))
 				.OrderBy(x => x.Name.ToString(), StringComparer.Ordinal)
 				.Union(new[] { keyEle });
-			var value = String.Join("&", items.Select(x => { var val = x.Value; return $"{x.Name}={val}"; }));
+			var value = String.Join("&", items.Select(x => $"{x.Name}={x.Value}"));
 			return DoSign(value, key);
 		}
 

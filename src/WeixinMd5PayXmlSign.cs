@@ -41,7 +41,7 @@ namespace Sellaro.Weixin
 
             // Unlike the SHA256 variant, no sign_type element is added, so only the existing
             // fields are signed.
-            var signArray = root.SortByElementNames().TrimEmpty().Where(x => !String.IsNullOrWhiteSpace(x.Value)).Elements().Select(x => new KeyValuePair<string, string>(x.Name.ToString(), x.Value.ToString()));
+            var signArray = root.SortByElementNames().TrimEmpty().Where(x => !String.IsNullOrWhiteSpace(x.Value)).Elements().Select(x => new KeyValuePair<string, string>(x.Name.ToString(), x.Value));
             var sign = signArray.WxSignByMd5(_key);
             // The sign is appended after computing, so it is never part of its own input.
             root.Add(new XElement("sign", sign));

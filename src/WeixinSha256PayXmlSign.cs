@@ -43,7 +43,7 @@ namespace Sellaro.Weixin
             // is part of the signed fields.
             root.SetElementValue("sign_type", "HMAC-SHA256");
             // Whitespace-only values are excluded here and again inside WxSignByHmacSha256.
-            var signArray = root.SortByElementNames().TrimEmpty().Where(x => !String.IsNullOrWhiteSpace(x.Value)).Elements().Select(x => new KeyValuePair<string, string>(x.Name.ToString(), x.Value.ToString()));
+            var signArray = root.SortByElementNames().TrimEmpty().Where(x => !String.IsNullOrWhiteSpace(x.Value)).Elements().Select(x => new KeyValuePair<string, string>(x.Name.ToString(), x.Value));
             var sign = signArray.WxSignByHmacSha256(_key);
             // The sign is appended only after computing, so it is never part of its own input.
             root.Add(new XElement("sign", sign));

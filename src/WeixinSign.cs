@@ -36,7 +36,7 @@ namespace Sellaro.Weixin
                 .OrderBy(x => x.Key, StringComparer.Ordinal)
                 .Union(new[] { keyValuePair });
 
-            var value = String.Join("&", nameValuePairs.Select(x => { var val = x.Value; return $"{x.Key}={val}"; }));
+            var value = String.Join("&", nameValuePairs.Select(x => $"{x.Key}={x.Value}"));
 
             var bytes = value.HmacSha256(key);
             return bytes.ToHexString().ToUpper();
@@ -60,7 +60,7 @@ namespace Sellaro.Weixin
                 .OrderBy(x => x.Key, StringComparer.Ordinal)
                 .Union(new[] { keyValuePair });
 
-            var value = String.Join("&", nameValuePairs.Select(x => { var val = x.Value; return $"{x.Key}={val}"; }));
+            var value = String.Join("&", nameValuePairs.Select(x => $"{x.Key}={x.Value}"));
 
             // Here the key enters only through the "&key=" suffix of the hashed string.
             var bytes = value.Md5();

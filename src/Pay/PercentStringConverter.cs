@@ -14,9 +14,7 @@ namespace Sellaro.Weixin.Pay {
 			if (s.IsNullOrWhiteSpace()) return existingValue;
             // Drops the last character, the percent sign, then divides by 100, so "12.50%" reads
             // back as 0.125.
-            var x = s.AsSpan(0, s.Length - 1).ToString();
-
-			return Convert.ToDecimal(x) / 100m;
+			return Convert.ToDecimal(s.Substring(0, s.Length - 1)) / 100m;
 		}
 
 		public override bool CanConvert(Type objectType) {

@@ -42,7 +42,6 @@ namespace Sellaro.Weixin.Pay {
             _merchantId = merchantId;
             _apiKey = apiKey;
             _certPassword = certPassword;
-            _proxy = proxy;
         }
 
         public string ToXml(PaymentObject obj) {

@@ -51,7 +51,7 @@ namespace Sellaro.Weixin.Tenpay
                 CashFee = XmlUtility.Element(data, "cash_fee", 0) / 100m;
                 CashFeeType = StringUtility.ToEnum(XmlUtility.Element(data, "cash_fee_type", Tenpay.FeeType.CNY.ToString()), true, Tenpay.FeeType.CNY);
                 // These three use ?.Value, so a missing element leaves null rather than "".
-                TransactionId = data.Element("transaction_id")?.Value; ;
+                TransactionId = data.Element("transaction_id")?.Value;
                 OutTradeNo = data.Element("out_trade_no")?.Value;
                 Attach = data.Element("attach")?.Value;
                 // A missing time_end falls back to the current local time, so TimeEnd always has a

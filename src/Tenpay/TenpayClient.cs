@@ -32,7 +32,6 @@ namespace Sellaro.Weixin.Tenpay
             MerchantId = merchantId;
             ApiKey = apiKey;
             _certPassword = certPassword;
-            _proxy = proxy;
         }
         
         public TenpayClient(string merchantId,string subMerchantId, string apiKey, byte[] certKey, string certPassword, ILoggerFactory loggerFactory, IWeixinHttpClient weixinHttpClient, ITenpayProxy proxy)
@@ -45,7 +44,6 @@ namespace Sellaro.Weixin.Tenpay
             MerchantId = merchantId;
             ApiKey = apiKey;
             _certPassword = certPassword;
-            _proxy = proxy;
         }
 
         public string MerchantId { get; }

@@ -84,7 +84,7 @@ namespace Sellaro.Weixin.Tenpay.MmPayTransfer
             TransferName = data.Element("transfer_name", "");
             // payment_amount arrives in fen: "1234" becomes 12.34m. A missing value gives "",
             // which Convert.ToInt32 rejects by throwing.
-            PaymentAmount = Convert.ToInt32(data.Element("payment_amount", string.Empty ?? "")) / 100.0m;
+            PaymentAmount = Convert.ToInt32(data.Element("payment_amount", "")) / 100.0m;
             NonceStr = data.Element("nonce_str", "");
             // transfer_time is required: if the conversion returns null, .Value throws.
             // payment_time, by contrast, may be null.
