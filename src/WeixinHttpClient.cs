@@ -21,10 +21,10 @@ namespace Sellaro.Weixin
 
         public async Task<string> PostAsync(string requestUri, string data, X509Certificate cert)
         {
-            // httpClient2 is set only for a client created here. The using below then disposes it,
+            // ownedClient is set only for a client created here. The using below then disposes it,
             // while factory-made clients are left alone; using on null is allowed.
             HttpClient httpClient = null;
-            HttpClient httpClient2 = null;
+            HttpClient ownedClient = null;
             if (cert != null)
             {
                 // A client certificate needs its own handler, so a fresh client is built per call.
@@ -36,14 +36,14 @@ namespace Sellaro.Weixin
                     SslProtocols = System.Security.Authentication.SslProtocols.Tls12,
                     ClientCertificates = { cert }
                 });
-                httpClient2 = httpClient;
+                ownedClient = httpClient;
             }
             else
             {
                 httpClient = _httpClientFactory.CreateClient();
             }
 
-            using (httpClient2)
+            using (ownedClient)
             {
                 // StringContent defaults to text/plain with UTF-8.
                 HttpContent content = new StringContent(data);

@@ -69,25 +69,25 @@ namespace Sellaro.Weixin.Menu
                 // whose children sit under "sub_button.list".
                 if (o.ContainsKey("type"))
                 {
-                    var t = CreateMenuItem(o["type"].ToString(), o);
+                    var item = CreateMenuItem(o["type"].ToString(), o);
                     // More than 3 top-level entries in the input make AddMenuItem throw partway
                     // through parsing.
-                    menu.AddMenuItem(t);
+                    menu.AddMenuItem(item);
                 }
                 else
                 {
                     //sub_button and sub_button 2 level
 
-                    var w = new WeixinMenuItem(o["name"].ToString());
+                    var group = new WeixinMenuItem(o["name"].ToString());
                     // A group with no "sub_button" or no "list" throws here; only one level of
                     // nesting is read.
                     foreach (var jo2 in o["sub_button"]["list"] as JArray)
                     {
                         var o2 = (JObject)jo2;
                         // More than 5 children in a group throw from WeixinMenuItem.AddMenuItem.
-                        w.AddMenuItem(CreateMenuItem(o2["type"].ToString(), o2));
+                        group.AddMenuItem(CreateMenuItem(o2["type"].ToString(), o2));
                     }
-                    menu.AddMenuItem(w);
+                    menu.AddMenuItem(group);
                 }
             }
             

@@ -31,11 +31,11 @@ namespace Sellaro.Weixin.Menu
         /// The argument order is appId, page path, url, text, and Create passes its fields in this
         /// same order.
         /// </summary>
-        public WeixinMenuMiniProgram(string appId, string pathPath, string url, string text)
+        public WeixinMenuMiniProgram(string appId, string pagePath, string url, string text)
         {
             Url = url;
 
-            PagePath = pathPath;
+            PagePath = pagePath;
 
             AppId = appId;
 

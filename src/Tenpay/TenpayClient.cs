@@ -109,16 +109,16 @@ namespace Sellaro.Weixin.Tenpay
         {
             text = text.Replace("`", "");
             var lines = text.ToLines().ToArray();
-            var rs = new List<BillDetail>();
+            var details = new List<BillDetail>();
             for (var i = 1; i < lines.Length - 2; i++)
             {
                 var line = lines[i];
-                rs.Add(SsonConvert.DeserializeObject<BillDetail>(line, ","));
+                details.Add(SsonConvert.DeserializeObject<BillDetail>(line, ","));
             }
 
-            var result = SsonConvert.DeserializeObject<BillSummary>(lines.Last(), ",");
-            result.Details = rs;
-            return result;
+            var summary = SsonConvert.DeserializeObject<BillSummary>(lines.Last(), ",");
+            summary.Details = details;
+            return summary;
         }
 
         public async Task<QueryExchangeRateResponse> QueryExchageRate(QueryExchageRateRequest request)
@@ -202,11 +202,11 @@ namespace Sellaro.Weixin.Tenpay
                 );
             }
 
-            var json = await _weixinHttpClient.PostAsync(request.GetUri(), xml, cert);
+            var responseValue = await _weixinHttpClient.PostAsync(request.GetUri(), xml, cert);
 
             if (throwIfFailure)
-                CheckXmlResponseError(json);
-            var doc = XElement.Parse(json);
+                CheckXmlResponseError(responseValue);
+            var doc = XElement.Parse(responseValue);
             var rsp = new T();
             rsp.FromXml(doc);
             return rsp;
@@ -227,9 +227,9 @@ namespace Sellaro.Weixin.Tenpay
                 }
             }
 
-            var rs = new T();
-            rs.FromXml(doc);
-            return rs;
+            var obj = new T();
+            obj.FromXml(doc);
+            return obj;
         }
     }
 }

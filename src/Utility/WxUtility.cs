@@ -19,10 +19,10 @@ namespace Sellaro.Weixin.Utility
             // Format "N" gives 32 hex digits without hyphens.
             var noncestr = Guid.NewGuid().ToString("N");
             // Seconds since the Unix epoch. The same value is signed and returned.
-            var timestmp = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            var timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             // Keys are in alphabetical order and the key is appended last. These values must match
             // the returned fields exactly or the signature will not verify.
-            var waitSignStr = $"appId={appId}&nonceStr={noncestr}&package=prepay_id={prepayId}&signType=HMAC-SHA256&timeStamp={timestmp}&key={payKey}";
+            var waitSignStr = $"appId={appId}&nonceStr={noncestr}&package=prepay_id={prepayId}&signType=HMAC-SHA256&timeStamp={timestamp}&key={payKey}";
 
             return new
             {
@@ -30,7 +30,7 @@ namespace Sellaro.Weixin.Utility
                 nonceStr = noncestr,
                 package = "prepay_id=" + prepayId,
                 signType = "HMAC-SHA256",
-                timeStamp = timestmp.ToString(),
+                timeStamp = timestamp.ToString(),
                 paySign = ByteArrayHelper.ToHexString(StringUtility.HmacSha256(waitSignStr, payKey)).ToUpper()
             };
         }

@@ -20,7 +20,7 @@ namespace Sellaro.Weixin.Tenpay.Pay
         
         public override XElement ToXml()
         {
-            var rs = new XElement("xml",
+            var xml = new XElement("xml",
                 new XElement("appid", AppId),
                 new XElement("mch_id", MerchantId),
                 new XElement("nonce_str", Nonce),
@@ -30,14 +30,14 @@ namespace Sellaro.Weixin.Tenpay.Pay
             // empty sub_appid or sub_mch_id.
             if (!string.IsNullOrEmpty(SubAppId))
             {
-                rs.SetElementValue("sub_appid", SubAppId);
+                xml.SetElementValue("sub_appid", SubAppId);
             }
             if (!string.IsNullOrEmpty(SubMerchantId))
             {
-                rs.SetElementValue("sub_mch_id", SubMerchantId);
+                xml.SetElementValue("sub_mch_id", SubMerchantId);
             }
 
-            return rs;
+            return xml;
         }
 
         public override string GetUri()
