@@ -38,7 +38,7 @@ namespace Sellaro.Weixin
             this.ToUserName = (string)element.Element("ToUserName");
             this.FromUserName = (string)element.Element("FromUserName");
             // Unix seconds, shifted to the server's local time as in ScanEventMessage.
-            this.CreateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds((int)element.Element("CreateTime")).ToLocalTime();
+            this.CreateTime = DateTime.UnixEpoch.AddSeconds((int)element.Element("CreateTime")).ToLocalTime();
             this.EventKey = (string)element.Element("EventKey");
             this.PicList = element.Elements("SendPicsInfo").Elements("PicList").Elements("item")
                 .Select(x => new PhotoMessageInfo { Md5 = (string)x.Element("PicMd5Sum") }).ToList();

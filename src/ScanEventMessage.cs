@@ -35,7 +35,7 @@ namespace Sellaro.Weixin
             var eventKey = (string)element.Element("EventKey");
             // CreateTime is a count of seconds since the Unix epoch in UTC. For example, 3600 is
             // one hour past the epoch, then shifted to the server's local time.
-            var dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            var dt = DateTime.UnixEpoch;
             // The int cast throws if CreateTime is missing, non-numeric or outside the int range.
             dt = dt.AddSeconds((int)element.Element("CreateTime"));
             this.CreateTime = dt.ToLocalTime();

@@ -35,7 +35,7 @@ namespace Sellaro.Weixin
             var eventKey = (string)element.Element("EventKey");
             // Unix seconds since the UTC epoch, converted to the server's local time. A missing or
             // non-integer CreateTime throws.
-            var dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            var dt = DateTime.UnixEpoch;
             dt = dt.AddSeconds((int)element.Element("CreateTime"));
             this.CreateTime = dt.ToLocalTime();
             // Assumes the key starts with "qrscene_". The first eight characters are cut without

@@ -8,16 +8,14 @@ namespace Sellaro.Weixin.JsonConverters
     /// </summary>
     class MicrosecondEpochConverter : JsonConverter
     {
-        private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            writer.WriteValue((long)(((DateTime)value).ToUniversalTime() - Epoch).TotalSeconds);
+            writer.WriteValue((long)(((DateTime)value).ToUniversalTime() - DateTime.UnixEpoch).TotalSeconds);
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            return Epoch.AddSeconds(Convert.ToInt64(reader.Value)).ToLocalTime();
+            return DateTime.UnixEpoch.AddSeconds(Convert.ToInt64(reader.Value)).ToLocalTime();
         }
 
         public override bool CanConvert(Type objectType)

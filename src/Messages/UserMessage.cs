@@ -40,7 +40,7 @@ namespace Sellaro.Weixin.Messages
 
             // Whole seconds since 1970-01-01, with CreateTime treated as UTC and no conversion done;
             // 1970-01-02 00:00 gives 86400. Any fraction of a second is dropped.
-            element.Add(new XElement("CreateTime", (long)(CreateTime - new DateTime(1970, 1, 1)).TotalSeconds));
+            element.Add(new XElement("CreateTime", (long)(CreateTime - DateTime.UnixEpoch).TotalSeconds));
             foreach (var child in CreateXmlChildren())
             {
                 element.Add(child);
