@@ -56,7 +56,7 @@ namespace Sellaro.Weixin
         /// 用户关注时间，为时间戳
         /// </summary>
         [JsonProperty("subscribe_time")]
-        [JsonConverter(typeof(MicrosecondEpochConverter))]
+        [JsonConverter(typeof(SecondEpochConverter))]
         public DateTime SubscribeTime { get; set; }
 
         /// <summary>

@@ -6,7 +6,7 @@ namespace Sellaro.Weixin.JsonConverters
     /// <summary>
     /// Reads Unix seconds into that moment, in local time; writes it back as seconds.
     /// </summary>
-    class MicrosecondEpochConverter : JsonConverter
+    class SecondEpochConverter : JsonConverter
     {
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
