@@ -80,7 +80,6 @@ namespace Sellaro.Weixin.Tenpay.MmPayTransfer
             Status = data.Element("status", "").ToEnum(true, MMPayMktTransferGetTransferStatus.FAILED);
             Reason = data.Element("reason", "");
             OpenId = data.Element("openid", "");
-            // Stored in a private property, so callers cannot read it.
             TransferName = data.Element("transfer_name", "");
             // payment_amount arrives in fen: "1234" becomes 12.34m. A missing value gives "",
             // which Convert.ToInt32 rejects by throwing.
